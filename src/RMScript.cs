@@ -162,7 +162,7 @@ public partial class RMScript : RandomMap
             }
 
             campMoveTrigger = CreateTrigger(strCounter + m_CurrentCampIndex + "_TRIGGER_MOVE", false, false);
-            TriggerEffect_ArmyMove(playerID, armyID_DEPLOY, strTargetLoc, "true");
+            TriggerEffect_ArmyMove(playerID, armyID_DEPLOY, strTargetLoc, "true", campLoopTrigger);
         }
 
         // spawn units trigger
@@ -174,10 +174,9 @@ public partial class RMScript : RandomMap
         // of the camp point.
         if (armyID_SPAWN > -1)
             TriggerCondition_ArmyDistanceToPoint(playerID, armyID_SPAWN, locString, "<", 10.0f);
-        // With "<=" this camp can keep deploying until the unit count passes MaintainCount, which
-        // allows one unit more than the limit. The camp made at a location uses "<" instead.
+        // With "<" this camp stops at exactly MaintainCount units of the deploy type.
         if (MaintainCount > 0)
-            TriggerCondition_PlayerUnitCount(playerID, strDeployUnit, "<=", MaintainCount);
+            TriggerCondition_PlayerUnitCount(playerID, strDeployUnit, "<", MaintainCount);
         if (!string.IsNullOrEmpty(strReqQuestVar))
             TriggerCondition_QuestVarCheck(strReqQuestVar, "==", 0);
         // The population cap is 180 for every camp. Once the player reaches it, no camp spawns
