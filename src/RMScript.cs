@@ -179,9 +179,9 @@ public partial class RMScript : RandomMap
             TriggerCondition_PlayerUnitCount(playerID, strDeployUnit, "<", MaintainCount);
         if (!string.IsNullOrEmpty(strReqQuestVar))
             TriggerCondition_QuestVarCheck(strReqQuestVar, "==", 0);
-        // The population cap is 180 for every camp. Once the player reaches it, no camp spawns
-        // until the population drops.
-        TriggerCondition_PlayerPopulation(playerID, "<", 180);
+        // The population cap, m_MaxPopAllowed, is the same for every camp. Once the player reaches
+        // it, no camp spawns until the population drops.
+        TriggerCondition_PlayerPopulation(playerID, "<", m_MaxPopAllowed);
         // Setting ATTACK_COMPLETE to any nonzero value stops every camp at once.
         TriggerCondition_QuestVarCheck("ATTACK_COMPLETE", "==", 0);
 
@@ -312,7 +312,7 @@ public partial class RMScript : RandomMap
             TriggerCondition_PlayerUnitCount(playerID, strDeployUnit, "<", MaintainCount);
         if (!string.IsNullOrEmpty(strReqQuestVar))
             TriggerCondition_QuestVarCheck(strReqQuestVar, "==", 0);
-        TriggerCondition_PlayerPopulation(playerID, "<", 180);
+        TriggerCondition_PlayerPopulation(playerID, "<", m_MaxPopAllowed);
         TriggerCondition_QuestVarCheck("ATTACK_COMPLETE", "==", 0);
 
         TriggerEffect_ArmyDeploy(playerID, armyID_DEPLOY, strDeployUnit, locString, 1, strPostPosition);
